@@ -84,7 +84,7 @@ namespace MoreMountains.TopDownEngine
         protected MMStateMachine<CharacterStates.MovementStates> _movement;
         protected MMStateMachine<CharacterStates.CharacterConditions> _condition;
         protected AudioSource _abilityInProgressSfx;
-        protected bool _startFeedbackIsPlaying;
+        protected bool _startFeedbackIsPlaying => AbilityStartFeedbacks.IsPlaying;
 
         protected virtual void Start()
         {
@@ -125,17 +125,8 @@ namespace MoreMountains.TopDownEngine
             _abilityInProgressSfx = null;
         }
 
-        protected virtual void PlayAbilityStartFeedbacks()
-        {
-            AbilityStartFeedbacks.PlayFeedbacks();
-            _startFeedbackIsPlaying = true;
-        }
-
-        protected virtual void StopStartFeedbacks()
-        {
-            AbilityStartFeedbacks.StopFeedbacks();
-            _startFeedbackIsPlaying = false;
-        }
+        protected virtual void PlayAbilityStartFeedbacks() => AbilityStartFeedbacks.PlayFeedbacks();
+        protected virtual void StopStartFeedbacks() => AbilityStartFeedbacks.StopFeedbacks();
 
         // One-shot sounds and the stop feedback: there is no device to play them on.
         protected virtual void PlayAbilityStartSfx() { }
