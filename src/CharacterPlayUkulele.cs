@@ -22,10 +22,11 @@ namespace MoreMountains.TopDownEngine
         protected override void HandleInput()
         {
             // base.HandleInput runs first; then presses are ignored unless the ability is
-            // authorized and the character is in the Normal condition.
+            // authorized and the character is in the Normal condition. A release always goes through.
             base.HandleInput();
-            if (!AbilityAuthorized
+            if ((!AbilityAuthorized
                 || (_condition.CurrentState != CharacterStates.CharacterConditions.Normal))
+                && (_inputManager.PlayUkuleleButton.State.CurrentState != MMInput.ButtonStates.ButtonUp))
             {
                 return;
             }
@@ -47,9 +48,12 @@ namespace MoreMountains.TopDownEngine
             }
             if (_inputManager.PlayUkuleleButton.State.CurrentState == MMInput.ButtonStates.ButtonUp)
             {
-                // Releasing the button frees movement and stops the song. The movement state is
-                // left as it is.
+                // Releasing the button frees movement, stops the song and ends the PlayingUkulele state.
                 GetComponent<CharacterMovement>().MovementForbidden = false;
+                if (_movement.CurrentState == CharacterStates.MovementStates.PlayingUkulele)
+                {
+                    _movement.ChangeState(CharacterStates.MovementStates.Idle);
+                }
 
                 GameObject ukuleleSource = GameObject.FindWithTag("UkuleleSource");
                 ukuleleSong = ukuleleSource.GetComponent<AudioSource>();

@@ -23,9 +23,13 @@ namespace MoreMountains.TopDownEngine
             if (_inputManager.ThrowButton.State.CurrentState == MMInput.ButtonStates.ButtonDown)
             {
                 // Expects a PigletMovement on this object or one of its children; PigletPickup
-                // puts the piglet there. If no piglet is carried, the lookup returns null. This
-                // only raises the flag, and PigletMovement performs the throw.
-                GetComponentInChildren<PigletMovement>().throwStart = true;
+                // puts the piglet there. If no piglet is carried, the lookup returns null and
+                // nothing is thrown. This only raises the flag, and PigletMovement performs the throw.
+                PigletMovement piglet = GetComponentInChildren<PigletMovement>();
+                if (piglet != null)
+                {
+                    piglet.throwStart = true;
+                }
             }
         }
 

@@ -25,7 +25,7 @@ public class SceneTests
         _scene.Song.Stop();
         Assert.Contains("song=False", Run(""));
         _scene.Song.Play();
-        Assert.Contains("state=PlayingUkulele speed=6 jump=True forbidden=False song=False", Run("ukulele-up"));
+        Assert.Contains("state=Idle speed=6 jump=True forbidden=False song=False Surfing=False PlayUkulele=False", Run("ukulele-up"));
     }
 
     [Fact]
@@ -83,6 +83,9 @@ public class SceneTests
     public void ThrowWithNoPigletCarriedChangesNothing()
     {
         Assert.Equal(_scene.Status(), Run("throw", ""));
+        Run("water-in");
+        _scene.Player.GetComponent<TopDownController>().Grounded = false;
+        Assert.Contains("state=Idle speed=16", Run("throw"));
     }
 
     [Fact]
