@@ -25,9 +25,9 @@ namespace MoreMountains.TopDownEngine
         {
             // The text must hold an integer: "7" becomes "8". Non-numeric text makes
             // Convert.ToInt32 throw, and a null text counts as 0.
-            int temp = Convert.ToInt32(textMeshPro.text);
-            temp = temp + 1;
-            textMeshPro.text = Convert.ToString(temp);
+            int count = Convert.ToInt32(textMeshPro.text);
+            count = count + 1;
+            textMeshPro.text = Convert.ToString(count);
         }
     }
 }
